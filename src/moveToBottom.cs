@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class moveToBottom : MonoBehaviour {
+    void Start()
+    {
+        // Becomes the last child so it is drawn above its UI siblings.
+        transform.SetAsLastSibling();
+    }
+}
