@@ -139,7 +139,7 @@ public class CharCtrl : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.I))
         {
             InventoryActive = !InventoryActive;
-            if (!(InventoryActive))
+            if ((InventoryActive))
             {
                 inventory.SetActive(true);
                 stop = true;
@@ -199,7 +199,7 @@ public class CharCtrl : MonoBehaviour
             }
             if ((Input.GetKeyDown(KeyCode.W)) || Input.GetKeyDown(KeyCode.UpArrow))
             {
-                pauseMenuChoice++;
+                pauseMenuChoice--;
                 pauseChoice();
             }
             if(Input.GetKeyDown(KeyCode.S) || Input.GetKeyDown(KeyCode.DownArrow))
@@ -287,7 +287,7 @@ public class CharCtrl : MonoBehaviour
         }
         if (pauseMenuChoice <= -1)
         {
-            pauseMenuChoice = PauseMenu.transform.childCount;
+            pauseMenuChoice = PauseMenu.transform.childCount - 1;
         }
         for (int i = 0; i < PauseMenu.transform.childCount; i++)
         {
