@@ -10,7 +10,7 @@ public static class Scenes
     public static void Menu()
     {
         Game.Scene = "menu";
-        Animator fade = Make("fade", Make("fadeCanvas").transform).AddComponent<Animator>();
+        Animator fade = Fade();
         Transform canvas = Make("Canvas").transform;
         GameObject start = Label("menu", canvas, "Start").gameObject;
         menu menu = start.AddComponent<menu>();
@@ -82,7 +82,7 @@ public static class Scenes
         {
             MainCanvas();
         }
-        Make("fade", Make("fadeCanvas").transform).AddComponent<Animator>();
+        Fade();
         Transform startplaces = Make("startplaces").transform;
         for (int i = 0; i < starts.Length; i++)
         {
@@ -108,6 +108,9 @@ public static class Scenes
         symbol.AddComponent<Image>().sprite = new Sprite { name = "E-key" };
         symbol.AddComponent<followGUI>();
     }
+
+    /// <summary>fadeCanvas/fade, whose animator the doors, the pause menu and the menu fade with.</summary>
+    static Animator Fade() => Make("fade", Make("fadeCanvas").transform).AddComponent<Animator>();
 
     static void MainCanvas()
     {

@@ -75,6 +75,17 @@ public class JobTests
         return output.ToString();
     }
 
+    /// <summary>Whether the commands raise Application.quitting.</summary>
+    static bool Quits(params string[] commands)
+    {
+        bool quit = false;
+        System.Action quitting = () => quit = true;
+        Application.quitting += quitting;
+        Play(commands);
+        Application.quitting -= quitting;
+        return quit;
+    }
+
     static GameObject Find(string name) => GameObject.Find(name);
     static string Position => Player.transform.position.ToString();
     static CharCtrl Player => Object.FindObjectOfType<CharCtrl>();
@@ -188,12 +199,7 @@ public class JobTests
         Assert.Null(Find("PauseMenu"));
         Assert.False(Player.stop);
 
-        bool quit = false;
-        System.Action quitting = () => quit = true;
-        Application.quitting += quitting;
-        Play("press Escape", "press UpArrow", "press E", "press Escape");
-        Application.quitting -= quitting;
-        Assert.True(quit);
+        Assert.True(Quits("press Escape", "press UpArrow", "press E", "press Escape"));
 
         Transform symbols = Find("interactive").transform;
         Assert.NotEqual(0, symbols.childCount);
@@ -426,12 +432,7 @@ public class JobTests
         Assert.Equal("house", Game.Scene);
 
         Game.Start();
-        bool quit = false;
-        System.Action quitting = () => quit = true;
-        Application.quitting += quitting;
-        Play("send menu quit");
-        Application.quitting -= quitting;
-        Assert.True(quit);
+        Assert.True(Quits("send menu quit"));
     }
 
     [Fact]
