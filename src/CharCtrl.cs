@@ -302,7 +302,7 @@ public class CharCtrl : MonoBehaviour
             else
             {
                 text.color = Color.white;
-                Pelem.activated = false;
+                text.GetComponent<pauseElem>().activated = false;
             }
         }
     }

@@ -13,6 +13,7 @@ public class number : MonoBehaviour {
 	void Start () {
         MyImage = (Image)GetComponent(typeof(Image));
         TextDisplayer = transform.GetChild(0).GetComponent<Text>();
+        right = curNum == rightNum;
     }
 
     public void TurnMe()

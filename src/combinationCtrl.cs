@@ -67,7 +67,7 @@ public class combinationCtrl : MonoBehaviour
     }
 
 
-    void FixedUpdate()
+    void Update()
     {
         if (!solved)
         {

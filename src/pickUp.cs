@@ -104,9 +104,8 @@ public class pickUp : MonoBehaviour
         // on the press.
         for (int i = 0; i < inventory.transform.childCount; i++)
         {
-            // Instantiated copies get "(Clone)" added to their name, so this match only works if
-            // the child names line up with adderObject.name.
-            if (inventory.transform.GetChild(i).name == adderObject.name)
+            // Instantiated copies get "(Clone)" added to their name.
+            if (inventory.transform.GetChild(i).name == adderObject.name + "(Clone)")
             {
                 check = false;
             }

@@ -108,11 +108,14 @@ public class JobTests
         return items.Single(i => i.GetComponent<inventoryElem>().active).GetComponent<inventoryElem>().ObjectName;
     }
 
+    /// <summary>The red pause entry, checking that it alone has its activated flag.</summary>
     static string RedEntry()
     {
         Transform pause = Find("PauseMenu").transform;
-        return Enumerable.Range(0, pause.childCount).Select(pause.GetChild)
-            .Single(e => e.GetComponent<Text>().color.ToString() == Color.red.ToString()).name;
+        Transform[] entries = Enumerable.Range(0, pause.childCount).Select(pause.GetChild).ToArray();
+        Transform red = entries.Single(e => e.GetComponent<Text>().color.ToString() == Color.red.ToString());
+        Assert.Equal(new[] { red }, entries.Where(e => e.GetComponent<pauseElem>().activated));
+        return red.name;
     }
 
     [Fact]
@@ -371,6 +374,12 @@ public class JobTests
         Assert.NotNull(Find("lockLight"));
         Play("press E");
         Assert.NotNull(Find("combination"));
+
+        // At 25 frames a second, two physics steps a frame, a press still moves the choice once.
+        Time.deltaTime = 0.04f;
+        Play("press D");
+        Time.deltaTime = 0.02f;
+        Assert.Equal(Color.white.ToString(), Find("digit1").GetComponent<Image>().color.ToString());
     }
 
     [Fact]

@@ -21,6 +21,8 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         static readonly HashSet<BoxCollider> entered = new HashSet<BoxCollider>();
         static int frame;
+        static float physicsTime;
+        const float physicsStep = 0.02f;
 
         /// <summary>All objects in hierarchy order; with activeOnly, those active in the hierarchy.</summary>
         internal static IEnumerable<GameObject> Objects(bool activeOnly) => roots.ToArray().SelectMany(r => Walk(r, activeOnly));
@@ -34,7 +36,7 @@ namespace UnityEngine
             return node.children.ToArray().SelectMany(c => Walk(c, activeOnly)).Prepend(node.gameObject);
         }
 
-        /// <summary>One frame of 1/50 s.</summary>
+        /// <summary>One frame of Time.deltaTime.</summary>
         public static void Step()
         {
             frame++;
@@ -50,7 +52,12 @@ namespace UnityEngine
                 script.started = true;
                 script.Call("Start");
             }
-            Run(scripts, "FixedUpdate");
+            // FixedUpdate runs once for each physics step of 1/50 s that the frames have covered:
+            // not at all in a short frame, more than once in a long one.
+            for (physicsTime += Time.deltaTime; physicsTime > physicsStep - 0.0001f; physicsTime -= physicsStep)
+            {
+                Run(scripts, "FixedUpdate");
+            }
             Triggers();
             Run(scripts, "Update");
             foreach (Routine routine in routines.ToArray())
@@ -130,7 +137,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime => 0.02f;
+        /// <summary>The frame's length: 1/50 s unless the host sets another.</summary>
+        public static float deltaTime { get; set; } = 0.02f;
     }
 
     public enum KeyCode { A, D, E, I, S, W, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
