@@ -139,7 +139,7 @@ public class CharCtrl : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.I))
         {
             InventoryActive = !InventoryActive;
-            if ((InventoryActive))
+            if (InventoryActive)
             {
                 inventory.SetActive(true);
                 stop = true;
@@ -197,7 +197,7 @@ public class CharCtrl : MonoBehaviour
             {
                 Pelem.elem();
             }
-            if ((Input.GetKeyDown(KeyCode.W)) || Input.GetKeyDown(KeyCode.UpArrow))
+            if (Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.UpArrow))
             {
                 pauseMenuChoice--;
                 pauseChoice();

@@ -50,8 +50,6 @@ public class DoorTrans : MonoBehaviour
         charCtrl = FindObjectOfType<CharCtrl>();
         aud = GetComponent<AudioSource>();
 
-        GameObject controller = GameObject.Find("controller");
-
         // These Find calls need a "MainCanvas" with children "interactive", "Inventory" and
         // "talk"; if any is missing Start throws and the door never works.
         GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;

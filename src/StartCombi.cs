@@ -16,7 +16,6 @@ public class StartCombi : MonoBehaviour
     void Start()
     {
         charCtrl = FindObjectOfType<CharCtrl>();
-        GameObject controller = GameObject.Find("controller");
         GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
         GameObject spawnedObj = Instantiate(mySymbol, canvas.transform.position, canvas.transform.rotation);
         spawnedObj.transform.SetParent(canvas.transform);

@@ -17,8 +17,6 @@ public class basicInteraction : MonoBehaviour {
     void Start()
     {
         charCtrl = FindObjectOfType<CharCtrl>();
-        GameObject soundEffect = GameObject.Find("soundEffects");
-        GameObject controller = GameObject.Find("controller");
         GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
         // The symbol is spawned under the "interactive" canvas and tracks SymbolHere through
         // followGUI.

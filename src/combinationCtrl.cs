@@ -196,8 +196,8 @@ public class combinationCtrl : MonoBehaviour
         int testInt = 0;
         for (int i = 0; i < numbers.transform.childCount; i++)
         {
-            number children = (numbers.transform.GetChild(i)).GetComponent<number>();
-            if (children.right == true)
+            number digit = numbers.transform.GetChild(i).GetComponent<number>();
+            if (digit.right)
             {
                 testInt += 1;
             }

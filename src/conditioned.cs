@@ -47,7 +47,6 @@ public class conditioned : MonoBehaviour {
     {
         charCtrl = FindObjectOfType<CharCtrl>();
         aud = GetComponent<AudioSource>();
-        GameObject controller = GameObject.Find("controller");
         GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
         inventory = GameObject.Find("MainCanvas").transform.Find("Inventory").gameObject;
         talk = GameObject.Find("MainCanvas").transform.Find("talk").gameObject;

@@ -13,8 +13,6 @@ public class inventoryList : MonoBehaviour
 
     public void adder(string name)
     {
-        string newstring = name;
-
-        testers.Add(newstring);
+        testers.Add(name);
     }
 }

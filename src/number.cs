@@ -11,7 +11,7 @@ public class number : MonoBehaviour {
     Text TextDisplayer;
     Image MyImage;
 	void Start () {
-        MyImage = (Image)GetComponent(typeof(Image));
+        MyImage = GetComponent<Image>();
         TextDisplayer = transform.GetChild(0).GetComponent<Text>();
         right = curNum == rightNum;
     }

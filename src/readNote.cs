@@ -37,8 +37,6 @@ public class readNote : MonoBehaviour
         charCtrl = FindObjectOfType<CharCtrl>();
         aud = GetComponent<AudioSource>();
 
-        GameObject controller = GameObject.Find("controller");
-
         GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
         ReadMe = GameObject.Find("MainCanvas").transform.Find("reader").gameObject;
         ReadText = GameObject.Find("MainCanvas").transform.Find("reader").transform.Find("Text").GetComponent<Text>();

@@ -28,8 +28,6 @@ public class talkAbout : MonoBehaviour
     {
         charCtrl = FindObjectOfType<CharCtrl>();
 
-        GameObject controller = GameObject.Find("controller");
-
         GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
         talk = GameObject.Find("MainCanvas").transform.Find("talk").gameObject;
 
