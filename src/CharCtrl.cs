@@ -30,7 +30,7 @@ public class CharCtrl : MonoBehaviour
     /// </summary>
     public bool Interactive;
     bool interactiveWait;
-    bool InteractiveToot;
+    bool InteractivePressed;
     public bool CanInventory = true;
 
     bool Paused;
@@ -133,7 +133,7 @@ public class CharCtrl : MonoBehaviour
         // FixedUpdate read it there.
         if (Input.GetKeyDown(KeyCode.E))
         {
-            InteractiveToot = true;
+            InteractivePressed = true;
         }
 
         if (Input.GetKeyDown(KeyCode.I))
@@ -216,14 +216,14 @@ public class CharCtrl : MonoBehaviour
     /// </summary>
     private void FixedUpdate()
     {
-        if (InteractiveToot)
+        if (InteractivePressed)
         {
             if (CanInteract)
             {
                 Interactive = true;
                 print("interacted");
             }
-            InteractiveToot = false;
+            InteractivePressed = false;
         }
     }
 

@@ -152,10 +152,10 @@ public class DoorTrans : MonoBehaviour
             for (int i = 0; i < inventory.transform.childCount; i++)
             {
                 GameObject invChild = inventory.transform.GetChild(i).gameObject;
-                inventoryElem elembo = invChild.GetComponent<inventoryElem>();
-                if (elembo.active)
+                inventoryElem Elem = invChild.GetComponent<inventoryElem>();
+                if (Elem.active)
                 {
-                    curstring = elembo.ObjectName;
+                    curstring = Elem.ObjectName;
                     curObj = invChild;
                 }
             }
@@ -207,11 +207,11 @@ public class DoorTrans : MonoBehaviour
 
         // The prompt symbols of the current scene are removed before loading, since the canvas
         // they sit on may carry over into the next scene.
-        GameObject canva = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
-        for (int i = 0; i < canva.transform.childCount; i++)
+        GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
+        for (int i = 0; i < canvas.transform.childCount; i++)
         {
-            GameObject invChild = canva.transform.GetChild(i).gameObject;
-            Destroy(invChild);
+            GameObject symbol = canvas.transform.GetChild(i).gameObject;
+            Destroy(symbol);
         }
 
 

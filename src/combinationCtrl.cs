@@ -193,16 +193,16 @@ public class combinationCtrl : MonoBehaviour
     void Test()
     {
         GameObject numbers = transform.Find("numbers").gameObject;
-        int testInt = 0;
+        int rightCount = 0;
         for (int i = 0; i < numbers.transform.childCount; i++)
         {
             number digit = numbers.transform.GetChild(i).GetComponent<number>();
             if (digit.right)
             {
-                testInt += 1;
+                rightCount += 1;
             }
         }
-        if (testInt == numbers.transform.childCount)
+        if (rightCount == numbers.transform.childCount)
         {
             solved = true;
         }

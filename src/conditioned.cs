@@ -136,13 +136,13 @@ public class conditioned : MonoBehaviour {
             for (int i = 0; i < inventory.transform.childCount; i++)
             {
                 // The last child marked active is taken as the chosen item.
-                GameObject gam = inventory.transform.GetChild(i).gameObject;
+                GameObject invChild = inventory.transform.GetChild(i).gameObject;
 
-                inventoryElem Elem = gam.GetComponent<inventoryElem>();
+                inventoryElem Elem = invChild.GetComponent<inventoryElem>();
                 if (Elem.active)
                 {
                     curstring = Elem.ObjectName;
-                    curObj = gam;
+                    curObj = invChild;
                 }
             }
             // A match unlocks it, plays the unlock sound, optionally consumes the item, and

@@ -21,8 +21,8 @@ public class menu : MonoBehaviour
         // menu.
         if (GameObject.Find("MainCanvas") != null)
         {
-            GameObject maincanva = GameObject.Find("MainCanvas").gameObject;
-            Destroy(maincanva);
+            GameObject mainCanvas = GameObject.Find("MainCanvas").gameObject;
+            Destroy(mainCanvas);
         }
     }
 

@@ -42,11 +42,11 @@ public class pauseElem : MonoBehaviour
 
         yield return new WaitForSeconds(wait);
         // Removes the interaction symbols spawned under "interactive" before the scene changes.
-        GameObject canva = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
-        for (int i = 0;i < canva.transform.childCount; i++)
+        GameObject canvas = GameObject.Find("MainCanvas").transform.Find("interactive").gameObject;
+        for (int i = 0;i < canvas.transform.childCount; i++)
         {
-            GameObject gam = canva.transform.GetChild(i).gameObject;
-            Destroy(gam);
+            GameObject symbol = canvas.transform.GetChild(i).gameObject;
+            Destroy(symbol);
         }
         Cursor.visible = true;
         SceneManager.LoadScene(leveltoLoad);
